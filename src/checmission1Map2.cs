@@ -1,0 +1,26 @@
+using UnityEngine;
+public class checmission1Map2 : MonoBehaviour {
+	public obsControl _obs;
+	public GameObject eff;
+	public GameObject tank;
+	public GameObject Hoi1;
+	public float PosX = 94f;
+
+		
+	void	OnBecameVisible ()
+	{
+		cameraControl._stt = cameraControl._status.mission;
+		cameraControl.PosX = PosX;
+	}
+	void Update() 
+	{
+		// While the hp is 1 or less, the tank is revealed and hit for 6 again on every frame.
+		if(_obs.hp <= 1){
+			tank.SetActive(true);
+			if(Hoi1!=null){
+	    	Hoi1.SetActive(true);
+	    }
+			_obs.hit(6);
+		}
+	}
+}
