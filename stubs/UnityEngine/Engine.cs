@@ -43,6 +43,9 @@ namespace UnityEngine
 			for (int i = 0, n = (int)Math.Round(seconds / FrameTime); i < n; i++) Frame();
 		}
 
+		// Times are sums of frames: a small margin keeps their rounding from costing a frame.
+		static bool Due(float at) { return at <= Time.time + 0.001f; }
+
 		// What a script hands to a later frame, as a Java callback arrives.
 		internal static void Later(Action action) { later.Add(action); }
 
@@ -69,13 +72,13 @@ namespace UnityEngine
 			foreach (MonoBehaviour m in Running()) if (m.started) m.Call("Update", null);
 			foreach (Action a in onFrame.ToArray()) a();
 			foreach (Action a in answers) a();
-			foreach (Pending p in invokes.Where(p => p.at <= Time.time).ToList())
+			foreach (Pending p in invokes.Where(p => Due(p.at)).ToList())
 			{
 				invokes.Remove(p);
 				if (!p.target.destroyed) p.target.Call(p.method, null);
 			}
 			foreach (MonoBehaviour m in Running())
-				foreach (Routine r in m.routines.Where(r => r.resumeFrame <= frame && r.resumeAt <= Time.time).ToList())
+				foreach (Routine r in m.routines.Where(r => r.resumeFrame <= frame && Due(r.resumeAt)).ToList())
 					if (m.routines.Contains(r)) Step(m, r);
 			Renderer.UpdateVisibility();
 			EndOfFrame();
@@ -103,7 +106,7 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
-			foreach (var d in destroys.Where(d => d.at <= Time.time).ToList())
+			foreach (var d in destroys.Where(d => Due(d.at)).ToList())
 			{
 				destroys.Remove(d);
 				DestroyNow(d.obj);
@@ -241,6 +244,7 @@ namespace UnityEngine
 			later.Clear();
 			onFrame.Clear();
 			loadPending = false;
+			Application.loadedLevelName = "";
 			Time.time = 0;
 			Time.timeScale = 1;
 			Input.NextFrame();

@@ -31,7 +31,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string loadedLevelName { get; private set; } = "";
+		public static string loadedLevelName { get; internal set; } = "";
 		public static event Action quitting;
 		// Scenes are not written: the name is set, and at the end of the frame the objects not kept
 		// with DontDestroyOnLoad are gone, as the old scene would be.
