@@ -91,10 +91,12 @@ public float _hp;
 		EasyTouch.On_TouchUp -= EasyTouch_On_TouchUp;
 	}
 	void EasyTouch_On_TouchUp (Gesture gesture) {
-		// Vector3.zero means "no touch", so Update stops aiming the arm and the body sprite falls
-		// back to image 0.
+		// Vector3.zero means "no touch", so Update stops aiming, and the arm and the body sprite go
+		// back to level.
 		_touchPoint = Vector3.zero;
 		isFire = false;
+		TinhGoc(_touchPoint);
+		ChangeImageBody(_touchPoint);
 	}
 	void EasyTouch_On_TouchDown (Gesture gesture) {
 		_touchPoint = Camera.main.ScreenToWorldPoint(gesture.position);

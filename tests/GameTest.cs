@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -17,11 +18,87 @@ public abstract class GameTest : IDisposable {
 		PlayerPrefs.DeleteAll();
 		AudioControl.enableSound = true;
 		UnityEngine.Random.InitState(7);
-		audio = Scene.Audio("menu", "Map1", "buuton", "changsung", "item", "hetdan", "uzi", "luuno", "nuoc", "enemydie1", "enemydie2", "enemydie3", "enemydie4", "Playerdie", "otono", "maybaybay", "maybaythabom", "tankfire", "attackdao", "trungdan", "idle", "vo");
+		audio = Scene.Audio("menu", "Map1", "buuton", "changsung", "item", "lucden", "hetdan", "uzi", "luuno", "nuoc", "enemydie1", "enemydie2", "enemydie3", "enemydie4", "Playerdie", "otono", "maybaybay", "maybaythabom", "tankfire", "attackdao", "trungdan", "idle", "vo");
 	}
 
 	public void Dispose () {
 		Engine.Reset();
+	}
+
+	protected PlayerControl player;
+	protected cameraControl cam;
+
+	/// <summary>
+	/// Map1 as the scene holds it, after the weapon menu has left its slots (or the given ones).
+	/// </summary>
+	protected PlayerControl Map (params float[] slots) {
+		cameraWeaponControl menu = On(Make<cameraWeaponControl>());
+		Engine.Run(0.02f);
+		if (slots.Length > 0) {
+			cameraWeaponControl._gunOri = new List<float>(slots);
+		}
+		menu.Play();
+		Engine.Run(0.02f);
+		Scene.Pools();
+		Scene.Ground(10, -1.5f, 40, 1);
+		player = Scene.Player(new Vector3(0, -0.39f, 0));
+		cam = Scene.Camera(player.gameObject, 2);
+		On(Make<EasyTouch>());
+		Engine.Run(0.1f);
+		return player;
+	}
+
+	protected void Hold (Vector2 move, float seconds) {
+		for (float t = 0; t < seconds; t += Engine.FrameTime) {
+			player.gameObject.SendMessage("Move", move);
+			Engine.Run(Engine.FrameTime);
+		}
+	}
+
+	protected static bool State (Animator ani, string state) {
+		return ani.GetCurrentAnimatorStateInfo(0).IsName(state);
+	}
+
+	/// <summary>
+	/// A standing target of the given tag ("enemy", "obs" or "bay") with its script and collider.
+	/// </summary>
+	protected static T Target<T> (string tag, Vector3 pos, float hp) where T : MonoBehaviour, new() {
+		GameObject go = Scene.Obj(tag, pos);
+		go.tag = tag;
+		go.layer = tag == "enemy" ? 10 : 14;
+		Scene.Box(go, 0.2f, 1);
+		SpriteRenderer ren = go.AddComponent<SpriteRenderer>();
+		T t = go.AddComponent<T>();
+		if (t is EnemyControl enemy) {
+			enemy.hp = hp;
+			enemy.effhit = Scene.Effect("efhitenemy");
+			enemy.ren = new[] { ren };
+		} else if (t is obsControl obs) {
+			obs.hp = hp;
+			obs.eff = Scene.Effect("efobs");
+			obs._box = new[] { go.GetComponent<BoxCollider2D>() };
+			obs.ren = new[] { ren };
+			obs.item = new[] { Item<itemScoreControl>() };
+		} else if (t is BayControl bay) {
+			bay.hp = hp;
+			bay._effhit = Scene.Effect("efhitbay");
+			bay._effDestroy = Scene.Effect("efbay");
+			bay.ren = new[] { ren };
+			bay.item = new[] { Item<itemScoreControl>() };
+		}
+		return On(t);
+	}
+
+	protected static GameObject Item<T> () where T : MonoBehaviour, new() {
+		GameObject go = Scene.Prefab(typeof(T).Name, "game");
+		go.AddComponent<T>();
+		Scene.Box(go, 0.3f, 0.3f);
+		Scene.Body(go).isKinematic = true;
+		return go;
+	}
+
+	protected static int Active (string prefab) {
+		return Engine.Objects.Count(o => o.name == prefab + "(Clone)" && o.activeSelf);
 	}
 
 	protected bool Playing (string sound) {

@@ -14,6 +14,8 @@ namespace UnityEngine
 	{
 		public const float FrameTime = 0.02f;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
+		// The host's view of the live objects.
+		public static IReadOnlyList<GameObject> Objects { get { return objects; } }
 		internal static readonly List<Pending> invokes = new List<Pending>();
 		static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
 		static List<Action> later = new List<Action>();
