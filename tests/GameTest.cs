@@ -89,6 +89,33 @@ public abstract class GameTest : IDisposable {
 		return On(t);
 	}
 
+	/// <summary>
+	/// An enemy on the Enemy layer as a scene holds it, standing ("dung"), still inactive: each public field of its script that takes an
+	/// EnemyControl, a body, an animator, a renderer, colliders, origins or a bullet prefab is set.
+	/// </summary>
+	protected static T Enemy<T> (Vector3 pos, GameObject bullet = null) where T : MonoBehaviour, new() {
+		EnemyControl enemy = Target<EnemyControl>("enemy", pos, 3);
+		GameObject go = enemy.gameObject;
+		go.SetActive(false);
+		go.transform.position = pos;
+		enemy.score = 10;
+		Transform[] origins = new Transform[6];
+		for (int i = 0; i < 6; i++) {
+			origins[i] = Scene.Obj("origin" + i, pos + new Vector3(-0.5f, 0.1f * i, 0), go.transform).transform;
+		}
+		object[] parts = { enemy, Scene.Body(go), go.AddComponent<Animator>(), go.GetComponent<SpriteRenderer>(), origins,
+			new[] { go.GetComponent<BoxCollider2D>(), Scene.Box(go, 0.5f, 0.3f), Scene.Box(go, 0.2f, 1) },
+			bullet ?? Scene.EnemyBullet("bulletenemy", 2, false), "dung" };
+		T t = go.AddComponent<T>();
+		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields()) {
+			object part = parts.FirstOrDefault(p => f.FieldType.IsInstanceOfType(p));
+			if (part != null) {
+				f.SetValue(t, part);
+			}
+		}
+		return t;
+	}
+
 	protected static GameObject Item<T> () where T : MonoBehaviour, new() {
 		GameObject go = Scene.Prefab(typeof(T).Name, "game");
 		go.AddComponent<T>();

@@ -1,0 +1,177 @@
+using System.Linq;
+using PathologicalGames;
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests : GameTest {
+	static int Spawned (string prefab) {
+		return Engine.Objects.Count(o => o.name == prefab + "(Clone)");
+	}
+
+	[Fact]
+	public void EnemyHitTakesDamageDiesAtZeroAndFlashesRed () {
+		Map();
+		EnemyControl enemy = Target<EnemyControl>("enemy", new Vector3(3, 0, 0), 2);
+		enemy.hit(1);
+		Assert.False(enemy._isdie);
+		enemy.hit(1);
+		Assert.True(enemy._isdie);
+		Assert.Equal((2, Color.red), (Active("efhitenemy"), enemy.ren[0].color));
+		Engine.Run(0.06f);
+		Assert.Equal(Color.white, enemy.ren[0].color);
+	}
+
+	[Fact]
+	public void SoldierWakesOnAShotOnScreenThenShootsIdlesAndRuns () {
+		Map(2, 3, 4, 6);
+		Enemy1Control soldier = On(Enemy<Enemy1Control>(new Vector3(6, -0.39f, 0)));
+		Enemy1Control asleep = On(Enemy<Enemy1Control>(new Vector3(12, -0.39f, 0)));
+		Engine.Run(0.2f);
+		Assert.Equal(Enemy1Control._status.wait, soldier._stt);
+		AttackControl.Instance.Attack();
+		Engine.Run(0.04f);
+		Assert.Equal((Enemy1Control._status.attack, Enemy1Control._status.wait), (soldier._stt, asleep._stt));
+		Engine.Run(0.8f);
+		Assert.Equal(1, Active("bulletenemy"));
+		Engine.Run(0.5f);
+		Assert.Equal(Enemy1Control._status.idle, soldier._stt);
+		Engine.Run(1);
+		Assert.Equal(Enemy1Control._status.run, soldier._stt);
+	}
+
+	[Fact]
+	public void SoldierNearTheStartStabsAndDiesOnce () {
+		Map();
+		Enemy1Control soldier = On(Enemy<Enemy1Control>(new Vector3(1, -0.39f, 0)));
+		Engine.Run(0.8f);
+		Assert.Equal(98, player._hp);
+		Assert.Equal(0, Spawned("bulletenemy"));
+		soldier._enemy.hit(5);
+		Engine.Run(0.04f);
+		soldier._enemy.hit(5);
+		Engine.Run(0.04f);
+		Assert.Equal(("10", 11), (player._lbScore.text, soldier.gameObject.layer));
+		Assert.Contains(audio._sounds, s => s.name.StartsWith("enemydie") && s.isPlaying);
+		Engine.Run(1);
+		Assert.True(soldier == null);
+	}
+
+	[Fact]
+	public void SoldierThatRunsInFirstAndOneThatLeavesTheScreen () {
+		Map();
+		Enemy1Control runner = Enemy<Enemy1Control>(new Vector3(6, -0.39f, 0));
+		runner._checkRunStart = true;
+		On(runner);
+		Assert.Equal(Enemy1Control._status.run, runner._stt);
+		Engine.Run(0.3f);
+		Assert.True(runner.transform.position.x < 5.2f);
+		Enemy1Control leaving = On(Enemy<Enemy1Control>(new Vector3(7, 2, 0)));
+		Engine.Run(0.04f);
+		leaving.transform.position = new Vector3(20, 2, 0);
+		Engine.Run(0.04f);
+		Assert.True(leaving == null);
+	}
+
+	[Fact]
+	public void GrenadierThrowsABombThatArcsToWhereThePlayerStood () {
+		Map();
+		GameObject bom = Scene.Prefab("bom", "game");
+		bom.AddComponent<bomControl>()._rig = Scene.Body(bom);
+		enemy2Control grenadier = On(Enemy<enemy2Control>(new Vector3(3.5f, -0.39f, 0), bom));
+		Engine.Run(0.9f);
+		Rigidbody2D bomb = Engine.Objects.Single(o => o.name == "bom(Clone)").GetComponent<Rigidbody2D>();
+		Assert.Equal((0.4f, -3f), (bomb.gravityScale, bomb.velocity.x));
+		Vector3 target = player.transform.position;
+		while (bomb.position.x > target.x) {
+			Engine.Run(0.02f);
+		}
+		Assert.Equal(target.y, bomb.position.y, 0);
+		grenadier.transform.position = new Vector3(30, 0, 0);
+		Engine.Run(0.04f);
+		Assert.True(grenadier == null && grenadier._enemy._isdie);
+	}
+
+	[Fact]
+	public void CrateCarrierThrowsItsCrateWhenSeen () {
+		Map();
+		GameObject crate = Scene.Obj("crate", new Vector3(5, -0.3f, 0));
+		ThungControl thung = crate.AddComponent<ThungControl>();
+		thung._rig = Scene.Body(crate);
+		thung._ani = crate.AddComponent<Animator>();
+		On(thung);
+		Enemy4Control carrier = Enemy<Enemy4Control>(new Vector3(5.5f, -0.39f, 0));
+		carrier.dathung = true;
+		carrier.thung = crate;
+		On(carrier);
+		Engine.Run(1.2f);
+		Assert.True(thung.move && State(thung._ani, "thunglan"));
+		Assert.Equal(-2, thung._rig.velocity.x);
+	}
+
+	[Fact]
+	public void Enemy4ShootsTheWayItFacesSlashesUpCloseAndDiesOnce () {
+		Map();
+		Enemy4Control shooter = On(Enemy<Enemy4Control>(new Vector3(4, -0.39f, 0)));
+		Engine.Run(1.1f);
+		Rigidbody2D shot = Engine.Objects.First(o => o.name == "bulletenemy(Clone)").GetComponent<Rigidbody2D>();
+		Assert.Equal(new Vector2(-4, 0), shot.velocity);
+		PoolManager.Pools["game"].Despawn(shot.transform);
+		shooter._enemy.hit(3);
+		shooter._enemy.hit(3);
+		Engine.Run(0.04f);
+		Assert.Equal("10", player._lbScore.text);
+		Enemy4Control slasher = On(Enemy<Enemy4Control>(new Vector3(0.65f, -0.39f, 0)));
+		Engine.Run(0.8f);
+		Assert.Equal(98, player._hp);
+		Assert.True(State(player._aniBody, "StartPlayer"));
+	}
+
+	[Fact]
+	public void SamuraiWaitsOutItsIntroThenSlidesAndSlashesAndFires () {
+		Map();
+		Enemy5Control samurai = On(Enemy<Enemy5Control>(new Vector3(1.8f, -0.39f, 0)));
+		Engine.Run(4.7f);
+		Assert.Equal(11, samurai.gameObject.layer);
+		Assert.True(State(samurai._ani, "start"));
+		Engine.Run(0.2f);
+		Assert.Equal(10, samurai.gameObject.layer);
+		Engine.Run(0.6f);
+		Assert.Equal(98, player._hp);
+		Assert.True(samurai.transform.position.x < 1.5f);
+		samurai.gameObject.SendMessage("attackban");
+		Assert.InRange(Spawned("bulletenemy"), 1, 3);
+		samurai.transform.position = new Vector3(12, -0.39f, 0);
+		Engine.Run(0.02f);
+		Assert.Equal(cam.transform.position.x + 6.4f, samurai.transform.position.x, 3);
+		samurai._enemy._isdie = true;
+		Engine.Run(2.9f);
+		Assert.Equal(("10", 11), (player._lbScore.text, samurai.gameObject.layer));
+		Engine.Run(0.2f);
+		Assert.True(samurai == null);
+	}
+
+	[Fact]
+	public void AmbusherLeapsWhenThePlayerNearsThenRunsAndThrows () {
+		Map();
+		Enemy6Control ambusher = Enemy<Enemy6Control>(new Vector3(5, -0.39f, 0));
+		ambusher._spr.enabled = false;
+		ambusher._rig.isKinematic = true;
+		ambusher._trs = ambusher.transform;
+		On(ambusher);
+		Engine.Run(0.1f);
+		Assert.False(ambusher._spr.enabled);
+		player.transform.position = new Vector3(1.5f, -0.4f, 0);
+		Engine.Run(0.04f);
+		Assert.True(ambusher._spr.enabled && ambusher._rig.velocity.y > 2);
+		Assert.Equal(10, ambusher.gameObject.layer);
+		Engine.Run(0.8f);
+		Assert.True(State(ambusher._ani, "run"));
+		ambusher.phigiao();
+		Assert.Equal(10, Engine.Objects.First(o => o.name == "bulletenemy(Clone)").GetComponent<Rigidbody2D>().velocity.magnitude, 3);
+		ambusher._enemy._isdie = true;
+		Engine.Run(0.04f);
+		Assert.Equal("10", player._lbScore.text);
+		Engine.Run(1.5f);
+		Assert.True(ambusher == null);
+	}
+}
