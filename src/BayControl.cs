@@ -27,6 +27,8 @@ public class BayControl : MonoBehaviour
 			// Destroy takes effect at the end of the frame, so no() and the item spawn below still
 			// use this position.
 			Destroy(gameObject);
+			// Its own collider is off before the blast, so the blast cannot hit it again.
+			GetComponent<Collider2D>().enabled=false;
 			no();
 			// item must not be empty, or Random.Range gives 0 and indexing fails.
 			PoolManager.Pools["game"].Spawn (item[Random.Range (0,item.Length)]).position = transform.position;
@@ -45,8 +47,6 @@ public class BayControl : MonoBehaviour
 		foreach (var o in objcol) {
 			if(o.tag=="enemy")
 			{
-				// Hits on this object again while it is pending destroy are possible if it
-				// overlaps itself.
 				o.GetComponent<EnemyControl>().hit(5);
 			}
 			else if(o.tag=="obs")

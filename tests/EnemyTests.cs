@@ -174,4 +174,150 @@ public class EnemyTests : GameTest {
 		Engine.Run(1.5f);
 		Assert.True(ambusher == null);
 	}
+
+	Transform Shoot (string prefab, Vector3 from, Vector2 velocity) {
+		Transform t = PoolManager.Pools["game"].Spawn(prefab);
+		t.position = from;
+		t.GetComponent<Rigidbody2D>().velocity = velocity;
+		return t;
+	}
+
+	[Fact]
+	public void EnemyBulletsHitThePlayerAndStopOnTheGround () {
+		Map();
+		Scene.EnemyBullet("heavy", 3, true).GetComponent<BulletEnemyControl>().sound = "vo";
+		Transform shot = Shoot("heavy", new Vector3(2, -0.4f, 0), new Vector2(-6, 0));
+		Engine.Run(0.3f);
+		Assert.Equal(97, player._hp);
+		Assert.True(State(player._aniBody, "StartPlayer") && Playing("vo") && !shot.gameObject.activeSelf);
+		Assert.Equal(1, Active("efhit"));
+		shot = Shoot("heavy", new Vector3(3, 0, 0), new Vector2(0, -6));
+		Engine.Run(0.2f);
+		Assert.False(shot.gameObject.activeSelf);
+		Assert.Equal(1, Active("efground"));
+	}
+
+	void SpearHitsOnceSticksAndIsReadyAgain<T> () where T : MonoBehaviour, new() {
+		GameObject prefab = Scene.Prefab(typeof(T).Name, "game");
+		T spear = prefab.AddComponent<T>();
+		Scene.Box(prefab, 0.4f, 0.1f, true);
+		typeof(T).GetField("_spr").SetValue(spear, new[] { new Sprite(), new Sprite() });
+		typeof(T).GetField("_ren").SetValue(spear, prefab.GetComponent<SpriteRenderer>());
+		typeof(T).GetField("_rig").SetValue(spear, Scene.Body(prefab, 0));
+		Transform t = Shoot(prefab.name, new Vector3(1, -0.4f, 0), new Vector2(-4, 0));
+		Engine.Run(0.3f);
+		Assert.Equal(96, player._hp);
+		t.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -6);
+		Engine.Run(0.2f);
+		Assert.True(t.GetComponent<Rigidbody2D>().isKinematic);
+		Assert.Same(((Sprite[])typeof(T).GetField("_spr").GetValue(t.GetComponent<T>()))[1], t.GetComponent<SpriteRenderer>().sprite);
+		Engine.Run(1.5f);
+		Assert.False(t.gameObject.activeSelf);
+		Assert.Same(t, Shoot(prefab.name, Vector3.zero, Vector2.zero));
+		Assert.Equal((false, 12), (t.GetComponent<Rigidbody2D>().isKinematic, t.gameObject.layer));
+	}
+
+	[Fact]
+	public void SpearsHitThePlayerOnceStickInTheGroundAndAreReused () {
+		Map();
+		SpearHitsOnceSticksAndIsReadyAgain<giaocontrol>();
+		Engine.Reset();
+		Map();
+		SpearHitsOnceSticksAndIsReadyAgain<thuongcontrol>();
+	}
+
+	[Fact]
+	public void ObstacleBreaksOnceAndItsCrateBlastsAround () {
+		Map();
+		obsControl obs = Target<obsControl>("obs", new Vector3(3, -0.5f, 0), 2);
+		obs._aniName = "thungdie";
+		obs._ani = obs.gameObject.AddComponent<Animator>();
+		obs._soundObs = obs.gameObject.AddComponent<callSoundObs>();
+		obs._soundObs._nameSoundDestroy = "vo";
+		EnemyControl enemy = Target<EnemyControl>("enemy", new Vector3(3.8f, -0.5f, 0), 10);
+		obs.hit(1);
+		Assert.Equal(Color.red, obs.ren[0].color);
+		Assert.Equal(0, Active("efobs"));
+		obs.hit(1);
+		Assert.True(State(obs._ani, "thungdie") && !obs._box[0].enabled && Playing("vo"));
+		Assert.Equal((1, 1, "1", 5f), (Active("efobs"), Active("itemScoreControl"), player._lbScore.text, enemy.hp));
+		Engine.Run(0.98f);
+		Assert.False(obs == null);
+		Engine.Run(0.04f);
+		Assert.True(obs == null);
+	}
+
+	[Fact]
+	public void BayBlastsChainIntoOtherBaysObstaclesAndEnemies () {
+		Map();
+		BayControl bay = Target<BayControl>("bay", new Vector3(3, 0, 0), 2);
+		BayControl next = Target<BayControl>("bay", new Vector3(3.9f, 0, 0), 4);
+		obsControl obs = Target<obsControl>("obs", new Vector3(4.8f, 0, 0), 9);
+		EnemyControl enemy = Target<EnemyControl>("enemy", new Vector3(2.2f, 0, 0), 9);
+		bay.hit(1);
+		Assert.Equal((Color.red, 1), (bay.ren[0].color, Active("efhitbay")));
+		bay.hit(1);
+		Assert.Equal((4f, 4f, -1f), (enemy.hp, obs.hp, next.hp));
+		Assert.Equal((2, "2"), (Active("itemScoreControl"), player._lbScore.text));
+		Engine.Run(0.02f);
+		Assert.True(bay == null && next == null);
+	}
+
+	[Fact]
+	public void CrateRollsWhenSeenHitsThePlayerAndFollowsTheSlope () {
+		Map();
+		GameObject crate = Scene.Obj("crate", new Vector3(3, -0.74f, 0));
+		ThungControl thung = crate.AddComponent<ThungControl>();
+		crate.AddComponent<SpriteRenderer>();
+		Scene.Box(crate, 0.5f, 0.5f);
+		thung._rig = Scene.Body(crate);
+		thung._ani = crate.AddComponent<Animator>();
+		thung._bay = crate.AddComponent<BayControl>();
+		thung._bay._callsound = crate.AddComponent<callSoundObs>();
+		thung._bay._callsound._nameSoundDestroy = "vo";
+		thung._effDestroy = Scene.Effect("efthung");
+		thung._visible = true;
+		thung.dame = 7;
+		On(thung);
+		Engine.Objects.First(o => o.name == "ground").transform.eulerAngles = new Vector3(0, 0, 10);
+		Engine.Run(0.1f);
+		Assert.True(thung.move);
+		Assert.True(crate.transform.eulerAngles.z > 5);
+		Engine.Run(1.2f);
+		Assert.Equal(93, player._hp);
+		Assert.True(thung == null && Playing("vo") && State(player._aniBody, "StartPlayer"));
+	}
+
+	[Fact]
+	public void ObstacleSoundPlaysWhileSeen () {
+		Map();
+		callSoundObs sound = Make<callSoundObs>(new Vector3(3, 0, 0));
+		sound.gameObject.AddComponent<SpriteRenderer>();
+		sound._nameSounfIdle = "idle";
+		sound._nameSoundDestroy = "vo";
+		On(sound);
+		Engine.Run(0.02f);
+		Assert.True(Playing("idle"));
+		sound.transform.position = new Vector3(30, 0, 0);
+		Engine.Run(0.02f);
+		Assert.False(Playing("idle"));
+		audio.OpenSound("idle");
+		sound.call();
+		Assert.True(Playing("vo") && !Playing("idle"));
+	}
+
+	[Fact]
+	public void GrenadesBlastAllAroundAndSplashInWater () {
+		Map();
+		EnemyControl enemy = Target<EnemyControl>("enemy", new Vector3(3, -0.5f, 0), 9);
+		BayControl bay = Target<BayControl>("bay", new Vector3(3.8f, -0.5f, 0), 9);
+		Transform grenade = Shoot("luudan", new Vector3(2, -0.4f, 0), new Vector2(6, 0));
+		grenade.GetComponent<Rigidbody2D>().gravityScale = 0;
+		Engine.Run(0.2f);
+		Assert.Equal((6f, 6f), (enemy.hp, bay.hp));
+		Assert.True(grenade == null && Playing("luuno"));
+		Assert.Equal(1, Active("efno"));
+		Engine.Run(0.1f);
+		Assert.Equal(0, Active("efno"));
+	}
 }
