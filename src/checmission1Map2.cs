@@ -14,13 +14,14 @@ public class checmission1Map2 : MonoBehaviour {
 	}
 	void Update() 
 	{
-		// While the hp is 1 or less, the tank is revealed and hit for 6 again on every frame.
+		// Once the hp is 1 or less, the tank is revealed and the obstacle is hit for 6, once.
 		if(_obs.hp <= 1){
 			tank.SetActive(true);
 			if(Hoi1!=null){
 	    	Hoi1.SetActive(true);
 	    }
 			_obs.hit(6);
+			enabled = false;
 		}
 	}
 }
