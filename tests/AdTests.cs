@@ -1,20 +1,9 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class AdTests : GameTest {
-	static string Log (float seconds, Action act) {
-		TextWriter was = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		act();
-		Engine.Run(seconds);
-		Console.SetOut(was);
-		return log.ToString();
-	}
-
 	[Fact]
 	public void SDKManagerStartsTheSDKAndIsKeptAcrossLoads () {
 		SDKManager manager = Make<SDKManager>();
@@ -36,13 +25,7 @@ public class AdTests : GameTest {
 		Assert.Equal(1, com.chikad.Action.started.Count(id => id == "test_sdk"));
 		demo.gamePlayOnclick();
 		Assert.Equal("game", Application.loadedLevelName);
-		bool quit = false;
-		Action onQuit = () => quit = true;
-		Application.quitting += onQuit;
-		Input.PressKey(KeyCode.Escape);
-		Engine.Run(0.02f);
-		Application.quitting -= onQuit;
-		Assert.True(quit);
+		Assert.True(EscapeQuits());
 	}
 
 	GamePlay Game () {

@@ -175,13 +175,6 @@ public class EnemyTests : GameTest {
 		Assert.True(ambusher == null);
 	}
 
-	Transform Shoot (string prefab, Vector3 from, Vector2 velocity) {
-		Transform t = PoolManager.Pools["game"].Spawn(prefab);
-		t.position = from;
-		t.GetComponent<Rigidbody2D>().velocity = velocity;
-		return t;
-	}
-
 	[Fact]
 	public void EnemyBulletsHitThePlayerAndStopOnTheGround () {
 		Map();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -126,6 +127,36 @@ public abstract class GameTest : IDisposable {
 
 	protected static int Active (string prefab) {
 		return Engine.Objects.Count(o => o.name == prefab + "(Clone)" && o.activeSelf);
+	}
+
+	/// <summary>
+	/// What the game writes to the log while it acts and the frames run.
+	/// </summary>
+	protected static string Log (float seconds, Action act) {
+		TextWriter was = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		act();
+		Engine.Run(seconds);
+		Console.SetOut(was);
+		return log.ToString();
+	}
+
+	protected static bool EscapeQuits () {
+		bool quit = false;
+		Action onQuit = () => quit = true;
+		Application.quitting += onQuit;
+		Input.PressKey(KeyCode.Escape);
+		Engine.Run(0.02f);
+		Application.quitting -= onQuit;
+		return quit;
+	}
+
+	protected static Transform Shoot (string prefab, Vector3 from, Vector2 velocity) {
+		Transform t = PathologicalGames.PoolManager.Pools["game"].Spawn(prefab);
+		t.position = from;
+		t.GetComponent<Rigidbody2D>().velocity = velocity;
+		return t;
 	}
 
 	protected bool Playing (string sound) {

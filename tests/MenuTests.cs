@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -48,20 +46,10 @@ public class MenuTests : GameTest {
 	[Fact]
 	public void MainMenuButtonsAndEscape () {
 		MainCameraControl menu = On(Make<MainCameraControl>());
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		menu.Rate();
-		Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
-		Assert.Contains("play.google.com/store/apps/details", log.ToString());
+		Assert.Contains("play.google.com/store/apps/details", Log(0, menu.Rate));
 		menu.Sounf();
 		Assert.True(Playing("buuton"));
-		bool quit = false;
-		Action onQuit = () => quit = true;
-		Application.quitting += onQuit;
-		Input.PressKey(KeyCode.Escape);
-		Engine.Run(0.02f);
-		Application.quitting -= onQuit;
-		Assert.True(quit);
+		Assert.True(EscapeQuits());
 		menu.Play();
 		Assert.Equal("SelectWeapon", Application.loadedLevelName);
 	}

@@ -174,13 +174,6 @@ public class PlayerTests : GameTest {
 		Assert.Equal(5, AttackControl.dan[0]);
 	}
 
-	Transform Fire (string prefab, Vector3 pos, Vector2 velocity) {
-		Transform t = PathologicalGames.PoolManager.Pools["game"].Spawn(prefab);
-		t.position = pos;
-		t.GetComponent<Rigidbody2D>().velocity = velocity;
-		return t;
-	}
-
 	static Vector3 Splash () {
 		return Engine.Objects.Single(o => o.name == "efnuoc(Clone)" && o.activeSelf).transform.position;
 	}
@@ -200,16 +193,16 @@ public class PlayerTests : GameTest {
 		EnemyControl enemy = Target<EnemyControl>("enemy", new Vector3(3, 0, 0), 5);
 		obsControl obs = Target<obsControl>("obs", new Vector3(3, 1.2f, 0), 5);
 		BayControl bay = Target<BayControl>("bay", new Vector3(3, 2.4f, 0), 5);
-		Transform a = Fire("bullet2", new Vector3(2, 0, 0), new Vector2(10, 0));
-		Transform b = Fire("bullet2", new Vector3(2, 1.2f, 0), new Vector2(10, 0));
-		Transform c = Fire("bullet2", new Vector3(2, 2.4f, 0), new Vector2(10, 0));
+		Transform a = Shoot("bullet2", new Vector3(2, 0, 0), new Vector2(10, 0));
+		Transform b = Shoot("bullet2", new Vector3(2, 1.2f, 0), new Vector2(10, 0));
+		Transform c = Shoot("bullet2", new Vector3(2, 2.4f, 0), new Vector2(10, 0));
 		Engine.Run(0.1f);
 		Assert.Equal((3f, 3f, 3f), (enemy.hp, obs.hp, bay.hp));
 		Assert.False(a.gameObject.activeSelf || b.gameObject.activeSelf || c.gameObject.activeSelf);
 		Assert.Equal(3, Active("efhit"));
 		Assert.True(Playing("trungdan"));
 		Water(new Vector3(6, 2, 0));
-		Transform d = Fire("bullet", new Vector3(6, 3, 0), new Vector2(0, -10));
+		Transform d = Shoot("bullet", new Vector3(6, 3, 0), new Vector2(0, -10));
 		Engine.Run(0.06f);
 		Assert.Equal(2.4f, Splash().y, 1);
 		Engine.Run(0.14f);
@@ -217,7 +210,7 @@ public class PlayerTests : GameTest {
 		Engine.Run(0.22f);
 		Assert.False(d.gameObject.activeSelf);
 		Assert.Equal(1, Active("efground"));
-		Transform e = Fire("bullet", new Vector3(0, 2, 0), new Vector2(-10, 0));
+		Transform e = Shoot("bullet", new Vector3(0, 2, 0), new Vector2(-10, 0));
 		Engine.Run(0.3f);
 		Assert.True(e.gameObject.activeSelf);
 		Engine.Run(0.3f);
@@ -263,7 +256,7 @@ public class PlayerTests : GameTest {
 		AttackControl.indexGun = 2;
 		AttackControl.dan[0] = 3;
 		foreach (GameObject item in items) {
-			Fire(item.name, player.transform.position, Vector2.zero);
+			Shoot(item.name, player.transform.position, Vector2.zero);
 		}
 		Engine.Run(0.02f);
 		Assert.Equal(100, player._hp);
@@ -274,7 +267,7 @@ public class PlayerTests : GameTest {
 		foreach (GameObject item in items) {
 			Assert.Equal(0, Active(item.name));
 		}
-		Transform far = Fire(items[2].name, new Vector3(3, 0, 0), Vector2.zero);
+		Transform far = Shoot(items[2].name, new Vector3(3, 0, 0), Vector2.zero);
 		Engine.Run(0.02f);
 		far.position = new Vector3(30, 0, 0);
 		Engine.Run(0.02f);
