@@ -76,10 +76,13 @@ public static class Program {
 	/// </summary>
 	static void Report (string step) {
 		string sounds = string.Join(" ", audio._sounds.Where(s => s.isPlaying).Select(s => s.name));
-		string state = soldier == null ? "gone" : soldier._stt + (soldier._enemy._isdie ? " (dead)" : "") + " hp " + soldier._enemy.hp;
-		Console.WriteLine(step + ": level " + Application.loadedLevelName + ", player x " + player?.transform.position.x.ToString("0.00")
-			+ ", hp " + player?._hp + ", score " + player?._lbScore.text + ", weapon " + (player == null ? "-" : AttackControl.Instance.Gun[AttackControl.indexGun] + " ammo " + AttackControl.Instance._changTextDanControl._lb.text)
-			+ ", soldier " + (player == null ? "-" : state) + ", sounds " + sounds);
+		string line = step + ": level " + Application.loadedLevelName;
+		if (player != null) {
+			string state = soldier == null ? "gone" : soldier._stt + (soldier._enemy._isdie ? " (dead)" : "") + " hp " + soldier._enemy.hp;
+			line += ", player x " + player.transform.position.x.ToString("0.00") + ", hp " + player._hp + ", score " + player._lbScore.text
+				+ ", weapon " + AttackControl.Instance.Gun[AttackControl.indexGun] + " ammo " + AttackControl.Instance._changTextDanControl._lb.text + ", soldier " + state;
+		}
+		Console.WriteLine(line + ", sounds " + sounds);
 		foreach (AudioSource s in audio._sounds.Where(s => s.name != "Map1")) {
 			s.Stop();
 		}

@@ -151,6 +151,20 @@ public class EnemyTests : GameTest {
 	}
 
 	[Fact]
+	public void SamuraiJumpsFromAfarAndLandsIntoItsNextIdle () {
+		Map();
+		Enemy5Control samurai = On(Enemy<Enemy5Control>(new Vector3(4, -0.39f, 0)));
+		Engine.Run(0.04f);
+		for (int i = 0; i < 30 && samurai._rig.velocity.y < 4; i++) {
+			samurai.gameObject.SendMessage("Attack");
+		}
+		Engine.Run(0.5f);
+		Assert.True(State(samurai._ani, "Attack") && samurai.transform.position.y > 0.5f);
+		Engine.Run(0.6f);
+		Assert.True(State(samurai._ani, "idle"));
+	}
+
+	[Fact]
 	public void AmbusherLeapsWhenThePlayerNearsThenRunsAndThrows () {
 		Map();
 		Enemy6Control ambusher = Enemy<Enemy6Control>(new Vector3(5, -0.39f, 0));
