@@ -23,7 +23,7 @@ namespace UnityEngine
 		internal static bool loadPending;
 		static int frame;
 
-		public class Pending
+		internal class Pending
 		{
 			public readonly MonoBehaviour target;
 			public readonly string method;
