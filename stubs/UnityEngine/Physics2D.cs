@@ -128,19 +128,20 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			List<Collider2D> all = Colliders(-1).ToList();
+			Dictionary<Collider2D, Rigidbody2D> body = all.ToDictionary(c => c, c => c.body);
 			foreach (Rigidbody2D b in Engine.objects.ToArray().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
 			{
 				if (!b.isKinematic) b.velocity += new Vector2(0, -9.81f) * b.gravityScale * dt;
 				b.position += b.velocity * dt;
 				if (b.angularVelocity != 0) b.transform.rotation = Quaternion.AngleAxis(b.angularVelocity * dt, Vector3.forward) * b.transform.rotation;
-				if (!b.isKinematic) foreach (Collider2D c in all.Where(c => c.body == b && !c.isTriggerCollider)) PushOut(b, c, all);
+				if (!b.isKinematic) foreach (Collider2D c in all.Where(c => body[c] == b && !c.isTriggerCollider)) PushOut(b, c, all, body);
 			}
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider2D a = all[i], c = all[j];
-					Rigidbody2D ba = a.body, bc = c.body;
+					Rigidbody2D ba = body[a], bc = body[c];
 					if ((ba == null && bc == null) || ba == bc || !LayerMask.Touch(a.gameObject.layer, c.gameObject.layer)) continue;
 					Rect ra = a.Bounds, rc = c.Bounds;
 					if (ra.OverlapX(rc) >= -1e-4f && ra.OverlapY(rc) >= -1e-4f) now.Add((a, c));
@@ -151,9 +152,9 @@ namespace UnityEngine
 			contacts.UnionWith(now);
 		}
 
-		static void PushOut(Rigidbody2D b, Collider2D c, List<Collider2D> all)
+		static void PushOut(Rigidbody2D b, Collider2D c, List<Collider2D> all, Dictionary<Collider2D, Rigidbody2D> body)
 		{
-			foreach (Collider2D g in all.Where(g => g.body == null && !g.isTriggerCollider && g.Live && LayerMask.Touch(c.gameObject.layer, g.gameObject.layer)))
+			foreach (Collider2D g in all.Where(g => body[g] == null && !g.isTriggerCollider && LayerMask.Touch(c.gameObject.layer, g.gameObject.layer)))
 			{
 				Rect rc = c.Bounds, rg = g.Bounds;
 				float ox = rc.OverlapX(rg), oy = rc.OverlapY(rg);
