@@ -167,13 +167,13 @@ public class EnemyTests : GameTest {
 	[Fact]
 	public void AmbusherLeapsWhenThePlayerNearsThenRunsAndThrows () {
 		Map();
-		Enemy6Control ambusher = Enemy<Enemy6Control>(new Vector3(5, -0.39f, 0));
+		Enemy6Control ambusher = Enemy<Enemy6Control>(new Vector3(5, -0.5f, 0));
 		ambusher._spr.enabled = false;
 		ambusher._rig.isKinematic = true;
 		ambusher._trs = ambusher.transform;
 		On(ambusher);
 		Engine.Run(0.1f);
-		Assert.False(ambusher._spr.enabled);
+		Assert.Equal((false, new Vector3(5, -0.5f, 0)), (ambusher._spr.enabled, ambusher.transform.position));
 		player.transform.position = new Vector3(1.5f, -0.4f, 0);
 		Engine.Run(0.04f);
 		Assert.True(ambusher._spr.enabled && ambusher._rig.velocity.y > 2);
@@ -218,7 +218,10 @@ public class EnemyTests : GameTest {
 		Engine.Run(0.2f);
 		Assert.True(t.GetComponent<Rigidbody2D>().isKinematic);
 		Assert.Same(((Sprite[])typeof(T).GetField("_spr").GetValue(t.GetComponent<T>()))[1], t.GetComponent<SpriteRenderer>().sprite);
-		Engine.Run(1.5f);
+		Vector3 stuck = t.position;
+		Engine.Run(1);
+		Assert.Equal(stuck, t.position);
+		Engine.Run(0.5f);
 		Assert.False(t.gameObject.activeSelf);
 		Assert.Same(t, Shoot(prefab.name, Vector3.zero, Vector2.zero));
 		Assert.Equal((false, 12), (t.GetComponent<Rigidbody2D>().isKinematic, t.gameObject.layer));

@@ -243,6 +243,10 @@ public class PlayerTests : GameTest {
 		Assert.Equal(-4, player.GetComponent<Rigidbody2D>().velocity.x);
 		Engine.Run(0.02f);
 		Assert.Equal(79, player._hp);
+		Engine.Run(2);
+		Vector3 rest = player.transform.position;
+		Engine.Run(0.5f);
+		Assert.Equal((0f, rest), (player.GetComponent<Rigidbody2D>().velocity.x, player.transform.position));
 	}
 
 	[Fact]

@@ -123,18 +123,20 @@ namespace UnityEngine
 			}).ToArray();
 		}
 
-		// Moves the bodies, pushes solid bodies out of solid colliders that have no body, then sends
-		// the contact messages that start, stay and end.
+		// Moves the bodies that are not kinematic, pushes solid bodies out of solid colliders that have no
+		// body (friction slowing what rests on them), then sends the contact messages that start, stay and end;
+		// a kinematic body has none but triggers with a collider that has no body.
 		internal static void Step(float dt)
 		{
 			List<Collider2D> all = Colliders(-1).ToList();
 			Dictionary<Collider2D, Rigidbody2D> body = all.ToDictionary(c => c, c => c.body);
 			foreach (Rigidbody2D b in Engine.objects.ToArray().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
 			{
-				if (!b.isKinematic) b.velocity += new Vector2(0, -9.81f) * b.gravityScale * dt;
+				if (b.isKinematic) continue;
+				b.velocity += new Vector2(0, -9.81f) * b.gravityScale * dt;
 				b.position += b.velocity * dt;
 				if (b.angularVelocity != 0) b.transform.rotation = Quaternion.AngleAxis(b.angularVelocity * dt, Vector3.forward) * b.transform.rotation;
-				if (!b.isKinematic) foreach (Collider2D c in all.Where(c => body[c] == b && !c.isTriggerCollider)) PushOut(b, c, all, body);
+				foreach (Collider2D c in all.Where(c => body[c] == b && !c.isTriggerCollider)) PushOut(b, c, all, body, dt);
 			}
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < all.Count; i++)
@@ -143,6 +145,7 @@ namespace UnityEngine
 					Collider2D a = all[i], c = all[j];
 					Rigidbody2D ba = body[a], bc = body[c];
 					if ((ba == null && bc == null) || ba == bc || !LayerMask.Touch(a.gameObject.layer, c.gameObject.layer)) continue;
+					if (!a.isTriggerCollider && !c.isTriggerCollider && (ba == null || bc == null) && (ba ?? bc).isKinematic) continue;
 					Rect ra = a.Bounds, rc = c.Bounds;
 					if (ra.OverlapX(rc) >= -1e-4f && ra.OverlapY(rc) >= -1e-4f) now.Add((a, c));
 				}
@@ -152,7 +155,7 @@ namespace UnityEngine
 			contacts.UnionWith(now);
 		}
 
-		static void PushOut(Rigidbody2D b, Collider2D c, List<Collider2D> all, Dictionary<Collider2D, Rigidbody2D> body)
+		static void PushOut(Rigidbody2D b, Collider2D c, List<Collider2D> all, Dictionary<Collider2D, Rigidbody2D> body, float dt)
 		{
 			foreach (Collider2D g in all.Where(g => body[g] == null && !g.isTriggerCollider && LayerMask.Touch(c.gameObject.layer, g.gameObject.layer)))
 			{
@@ -162,7 +165,8 @@ namespace UnityEngine
 				if (oy <= ox)
 				{
 					b.position += new Vector2(0, rc.c.y >= rg.c.y ? oy : -oy);
-					b.velocity = new Vector2(b.velocity.x, 0);
+					float slow = rc.c.y >= rg.c.y ? 0.4f * 9.81f * b.gravityScale * dt : 0;
+					b.velocity = new Vector2(Math.Sign(b.velocity.x) * Math.Max(Math.Abs(b.velocity.x) - slow, 0), 0);
 				}
 				else
 				{
