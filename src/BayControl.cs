@@ -13,10 +13,11 @@ public class BayControl : MonoBehaviour
 	public callSoundObs _callsound;
 	/// <summary>
 	/// Each hit flashes the sprites red for 0.05 s; at zero HP it blasts nearby objects, drops an
-	/// item and adds score.
+	/// item and adds score. A dead one takes no more hits.
 	/// </summary>
 	public void hit (float _dame)
 	{	
+		if(hp<=0) return;
 		hp-=_dame;
 		if(ren.Length>0)
 		StartCoroutine(	hiteff());

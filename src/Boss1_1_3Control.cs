@@ -10,6 +10,7 @@ public class Boss1_1_3Control : MonoBehaviour {
 	public Animator animator;
 	
 	bool die;
+	bool firing;
 	
 	public GameObject _eff;
 	
@@ -17,8 +18,11 @@ public class Boss1_1_3Control : MonoBehaviour {
 
 	public GameObject _effnor;
 	void OnBecameVisible(){
-		// Each visibility event starts another Fire loop.
-		StartCoroutine (Fire ());
+		// Only the first visibility event starts the Fire loop.
+		if (!firing) {
+			firing = true;
+			StartCoroutine (Fire ());
+		}
 	}
 	void Update(){
 		// The die flag keeps the effect, score and destroy to one time.

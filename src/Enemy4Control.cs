@@ -125,7 +125,7 @@ public class Enemy4Control : MonoBehaviour {
 				// attack_now is 1 for about half of the walks started by move(); those stop early
 				// when the player comes within 1 unit.
 				if(attack_now==1 && Vector3.Distance(transform.position,PlayerControl.Instance.transform.position)<1f){
-					attack(0);
+					if(_stt==_status.run) attack(0);
 					attack_now=0;
 				}
 				Ray2D ray=new Ray2D(new Vector2(transform.position.x,transform.position.y-0.1f),new Vector2(_target.x-transform.position.x,0));
@@ -133,7 +133,7 @@ public class Enemy4Control : MonoBehaviour {
 				// and attacks.
 				RaycastHit2D hi=Physics2D.Raycast(ray.origin,ray.direction,0.5f,8448);
 				if(hi.collider!=null ){
-					attack(0);
+					if(_stt==_status.run) attack(0);
 					attack_now=0;
 					}
 				else if(_typeAni=="dung"){

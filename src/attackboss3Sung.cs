@@ -10,9 +10,13 @@ public class attackboss3Sung : MonoBehaviour {
 
     public	GameObject destroyOBJ;
     public Transform _posAttack ;
+	bool attacking;
 
 	void OnBecameVisible () {
-		_attack();
+		if(!attacking){
+			attacking=true;
+			_attack();
+		}
 	}
     /// <summary>
     /// A three-shot burst, repeated every second while the boss stays alive.

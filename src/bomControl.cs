@@ -10,9 +10,9 @@ public class bomControl : MonoBehaviour {
 		// Solves for the launch speed needed to hit the player. 3.924 is 9.81 times the 0.4
 		// gravity scale, and the formula is vy = (dy + g·x²/2) / |x|.
 		float y = ((((PlayerPos.y - pos.y) + (3.9240003f * x*x)/2) / Mathf.Abs(x)));
-		// Out-of-range results are scaled by ten instead of clamped.
+		// Out-of-range results are limited to 10 either way.
 		if(Mathf.Abs(y)>=10){
-			y = Mathf.Abs(y)*10;
+			y = Mathf.Sign(y)*10;
 		}
 
 		_rig.angularVelocity = (float)Random.Range(90,1800);

@@ -19,7 +19,7 @@ public float _score=1f;
 	/// </summary>
 	public void hit(float dame){
 		hp-=dame;
-		if(hp<=0){
+		if(hp<=0 && hp+dame>0){
 		if(effno!=null){
 		Transform ef=PoolManager.Pools["eff"].Spawn(effno.name);
 		ef.position=transform.position;

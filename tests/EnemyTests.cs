@@ -249,6 +249,7 @@ public class EnemyTests : GameTest {
 		Assert.Equal(Color.red, obs.ren[0].color);
 		Assert.Equal(0, Active("efobs"));
 		obs.hit(1);
+		obs.hit(1);
 		Assert.True(State(obs._ani, "thungdie") && !obs._box[0].enabled && Playing("vo"));
 		Assert.Equal((1, 1, "1", 5f), (Active("efobs"), Active("itemScoreControl"), player._lbScore.text, enemy.hp));
 		Engine.Run(0.98f);
@@ -266,6 +267,7 @@ public class EnemyTests : GameTest {
 		EnemyControl enemy = Target<EnemyControl>("enemy", new Vector3(2.2f, 0, 0), 9);
 		bay.hit(1);
 		Assert.Equal((Color.red, 1), (bay.ren[0].color, Active("efhitbay")));
+		bay.hit(1);
 		bay.hit(1);
 		Assert.Equal((4f, 4f, -1f), (enemy.hp, obs.hp, next.hp));
 		Assert.Equal((2, "2"), (Active("itemScoreControl"), player._lbScore.text));

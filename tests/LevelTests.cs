@@ -142,6 +142,11 @@ public class LevelTests : GameTest {
 		Assert.Equal(3, Spawned("turretshot"));
 		Engine.Run(1);
 		Assert.Equal(6, Spawned("turretshot"));
+		turret.transform.position = new Vector3(30, 2, 0);
+		Engine.Run(0.04f);
+		turret.transform.position = new Vector3(6, 2, 0);
+		Engine.Run(0.5f);
+		Assert.Equal(6, Spawned("turretshot"));
 		Engine.Run(1.8f);
 		Assert.True(Spawned("shell") >= 1 && Playing("tankfire"));
 		Assert.Equal(new Vector2(-4, 0), Engine.Objects.First(o => o.name == "shell(Clone)").GetComponent<Rigidbody2D>().velocity);
