@@ -37,7 +37,6 @@ public class AttackControl : MonoBehaviour
 		Instance=this;
 		_ani=GetComponent<Animator>();
 		_stt=_status.idle;
-		Gun=new List<float>();
 		Gun=cameraWeaponControl._gunOri;
 		// Ammo for types 4, 5 and 6 is kept at indexes 0 to 2 and read from keys "dan4" to "dan6",
 		// with 100 when unsaved.

@@ -95,7 +95,7 @@ public class Enemy1Control : MonoBehaviour {
 		// exists.
 		yield return null;
 		if( ! _attack){
-			AttackControl.Instance._ThucTinhDe += new AttackControl.ThucTinhDe(WakeUp);
+			AttackControl.Instance._ThucTinhDe += WakeUp;
 			_checkAttack = 1;
 		}
 	}
@@ -123,7 +123,7 @@ public class Enemy1Control : MonoBehaviour {
 			Invoke ("callattack", 0.5f);
 			_stt = _status.attack;
 			if( _checkAttack == 1){
-				AttackControl.Instance._ThucTinhDe -= new AttackControl.ThucTinhDe(WakeUp);
+				AttackControl.Instance._ThucTinhDe -= WakeUp;
 			}
 		}
 	}
@@ -135,7 +135,7 @@ public class Enemy1Control : MonoBehaviour {
 	void OnDisable(){
 		_visible = false;
 		if (_checkAttack == 1) {
-			AttackControl.Instance._ThucTinhDe -= new AttackControl.ThucTinhDe(WakeUp);
+			AttackControl.Instance._ThucTinhDe -= WakeUp;
 		}
 	}
 	void OnBecameVisible(){
@@ -144,7 +144,7 @@ public class Enemy1Control : MonoBehaviour {
 	void OnBecameInvisible(){
 		_visible = false;
 		if (_checkAttack == 1) {
-			AttackControl.Instance._ThucTinhDe -= new AttackControl.ThucTinhDe(WakeUp);
+			AttackControl.Instance._ThucTinhDe -= WakeUp;
 		}
 		// Off-screen enemies are destroyed, not pooled.
 		Destroy(gameObject);
@@ -208,7 +208,7 @@ public class Enemy1Control : MonoBehaviour {
 	void Deactive(){
 		Destroy(gameObject);
 		if( _checkAttack == 1){
-			AttackControl.Instance._ThucTinhDe -= new AttackControl.ThucTinhDe(WakeUp);
+			AttackControl.Instance._ThucTinhDe -= WakeUp;
 		}
 	}
 	void idle(){
@@ -319,7 +319,7 @@ public class Enemy1Control : MonoBehaviour {
 
 			// Converts radians to degrees. Buckets mirror about 90 so both sides match. For
 			// example, 30° or 150° gives 1, 90° gives 3, and any angle below horizontal gives 0.
-			float ang = Mathf.Atan2(aimDir.y,aimDir.x) * 57.29578f;
+			float ang = Mathf.Atan2(aimDir.y,aimDir.x) * Mathf.Rad2Deg;
 			if( ang > 80 && ang < 110){
 				return 3;
 			}
@@ -394,15 +394,15 @@ public class Enemy1Control : MonoBehaviour {
 					// The x of right is flipped to the muzzle side and y is kept. At 60°, right is
 					// (0.5, 0.87), so the velocity is (±1, 1.73).
 					t.eulerAngles = new Vector3(0,0,25);
-					t.GetComponent<Rigidbody2D> ().velocity = new Vector2((t.transform.right.x * Mathf.Sign ((- _posCheckOri + _origin[indexOrigin].position).x)),t.transform.right.y)*2;
+					t.GetComponent<Rigidbody2D> ().velocity = new Vector2((t.right.x * Mathf.Sign ((- _posCheckOri + _origin[indexOrigin].position).x)),t.right.y)*2;
 					break;
 				case 2:
 					t.eulerAngles = new Vector3(0,0,60);
-					t.GetComponent<Rigidbody2D> ().velocity = new Vector2((t.transform.right.x * Mathf.Sign ((- _posCheckOri + _origin[indexOrigin].position).x)),t.transform.right.y)*2;
+					t.GetComponent<Rigidbody2D> ().velocity = new Vector2((t.right.x * Mathf.Sign ((- _posCheckOri + _origin[indexOrigin].position).x)),t.right.y)*2;
 					break;
 				case 3:
 					t.eulerAngles = new Vector3(0,0,90);
-					t.GetComponent<Rigidbody2D> ().velocity = new Vector2((t.transform.right.x * Mathf.Sign ((- _posCheckOri + _origin[indexOrigin].position).x)),t.transform.right.y)*2;
+					t.GetComponent<Rigidbody2D> ().velocity = new Vector2((t.right.x * Mathf.Sign ((- _posCheckOri + _origin[indexOrigin].position).x)),t.right.y)*2;
 					break;
 				}
 			}

@@ -113,7 +113,7 @@ public class Enemy5Control : MonoBehaviour {
 				Transform trs=PoolManager.Pools["game"].Spawn(Bullet.name);
 				trs.position=_Origin[1].position;
 				trs.right=_Origin[1].right;
-				trs.GetComponent<Rigidbody2D>().velocity=trs.transform.right*10;
+				trs.GetComponent<Rigidbody2D>().velocity=trs.right*10;
 				AudioControl.Instance.OpenSound("bulletsamurai");
 			}
 			else{
@@ -121,7 +121,7 @@ public class Enemy5Control : MonoBehaviour {
 					Transform trs=PoolManager.Pools["game"].Spawn(Bullet.name);
 					trs.position=_Origin[i].position;
 					trs.right=_Origin[i].right;
-					trs.GetComponent<Rigidbody2D>().velocity=trs.transform.right*10;
+					trs.GetComponent<Rigidbody2D>().velocity=trs.right*10;
 				}
 				AudioControl.Instance.OpenSound("bulletsamurai");
 			}

@@ -16,8 +16,7 @@ public class cameraWeaponControl : MonoBehaviour {
 
 		_gunOri = new List<float>();
 		for (int i = 0; i < 4; i++) {
-			float zz = 2*i;
-			_gunOri.Add(zz);
+			_gunOri.Add(2*i);
 			
 		}
 	}

@@ -8,7 +8,7 @@ public class changTextDanControl : MonoBehaviour {
 		if(index<4f){
 			_lb.text = "∞ / ∞" ;
 		}else{
-		_lb.text = ""+ AttackControl.dan[((int)index -4)] + " / "+PlayerPrefs.GetInt(("dan")+index,100);
+		_lb.text = ""+ AttackControl.dan[(int)index -4] + " / "+PlayerPrefs.GetInt("dan"+index,100);
 		}
 	}
 }
