@@ -348,7 +348,7 @@ public class Enemy1Control : MonoBehaviour {
 			// Position is captured now, so a delayed shot still takes its side from where the
 			// attack began.
 			_posCheckOri = pos;
-			Invoke("callattck1",timdelay);
+			Invoke("callattack1",timdelay);
 		}
 	}
 
@@ -378,7 +378,7 @@ public class Enemy1Control : MonoBehaviour {
 			}
 		}
 	}
-	void callattck1(){
+	void callattack1(){
 		if( _stt != _status.die){
 			Transform t = PoolManager.Pools ["game"].Spawn (_bullet.name);
 			t.position = _origin [indexOrigin].position;

@@ -145,14 +145,14 @@ public float _hp;
 		if(touchPoint != Vector3.zero){
 			if(touchPoint.x >= transform.position.x){
 				_aniBody.transform.localEulerAngles=new Vector3(0,180,0);
-				Vector3 _bulllet = touchPoint - _aniHand.transform.position;
-				float angle = Mathf.Atan2 (_bulllet.y, _bulllet.x) * Mathf.Rad2Deg;
+				Vector3 _bullet = touchPoint - _aniHand.transform.position;
+				float angle = Mathf.Atan2 (_bullet.y, _bullet.x) * Mathf.Rad2Deg;
 				_aniHand.transform.rotation = Quaternion.AngleAxis (180 - angle, Vector3.forward);
 				_aniHand.transform.localEulerAngles =new Vector3(180,_aniHand.transform.localEulerAngles.y,_aniHand.transform.localEulerAngles.z);
 			}else if(touchPoint.x < transform.position.x){
 				_aniBody.transform.localEulerAngles=new Vector3(0,0,0);
-				Vector3 _bulllet = touchPoint - _aniHand.transform.position;
-				float angle = Mathf.Atan2 (_bulllet.y, _bulllet.x) * Mathf.Rad2Deg;
+				Vector3 _bullet = touchPoint - _aniHand.transform.position;
+				float angle = Mathf.Atan2 (_bullet.y, _bullet.x) * Mathf.Rad2Deg;
 				_aniHand.transform.localRotation = Quaternion.AngleAxis (-180 + angle, Vector3.forward);
 			}
 

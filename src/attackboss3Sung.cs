@@ -23,7 +23,7 @@ public class attackboss3Sung : MonoBehaviour {
     /// </summary>
     public void _attack(){
     	StartCoroutine("attack");
-    	Invoke("cancleAtrtack",1);
+    	Invoke("callattack",1);
     }
     void Update () {
 		// Once the boss's hp reaches 0, the destroyed version is shown and this shooter is
@@ -34,7 +34,7 @@ public class attackboss3Sung : MonoBehaviour {
 		 	Destroy(gameObject);
 		}
     }
-    void cancleAtrtack () {
+    void callattack () {
     	_attack();
     }
     IEnumerator attack () {

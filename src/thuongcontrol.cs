@@ -23,11 +23,11 @@ if(col.gameObject.tag=="ground"){
 gameObject.layer=LayerMask.NameToLayer("invi");
 _ren.sprite=_spr[1];
 _rig.isKinematic=true;
-Invoke("despawm",1.5f);
+Invoke("despawn",1.5f);
  AudioControl.Instance.OpenSound("bulletsamurai");
 }
 }
-void despawm(){
+void despawn(){
 if(gameObject.activeInHierarchy){
 PoolManager.Pools["game"].Despawn(transform);
 }
